@@ -1,7 +1,4 @@
 using Core;
-using Core.UI;
-using Core.Utils.Log;
-using DG.Tweening;
 using UnityEngine;
 
 /// <summary>

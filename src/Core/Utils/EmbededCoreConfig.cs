@@ -1,7 +1,5 @@
 namespace Core.Utils
 {
-	using Message;
-	using Player;
 	
 	/// <summary>
 	/// Every value is const, so C# copies it into each calling assembly at compile time; an edit

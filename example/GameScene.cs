@@ -1,0 +1,121 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// The game's main scene as the engine would load it: its objects with their serialized fields set,
+/// built under one inactive root and woken together by Play.
+/// </summary>
+public sealed class GameScene
+{
+    public readonly GameObject Root = new GameObject("Scene");
+
+    public GameScene()
+    {
+        Root.SetActive(false);
+    }
+
+    public T Add<T>(string name, Action<T> setup = null, Transform parent = null) where T : Component
+    {
+        GameObject go = new GameObject(name);
+        go.transform.SetParent(parent ?? Root.transform, false);
+        T component = go.AddComponent<T>();
+        Placeholders.Fill(component);
+        setup?.Invoke(component);
+        return component;
+    }
+
+    public void Play()
+    {
+        Root.SetActive(true);
+    }
+
+    /// <summary>
+    /// The main scene: the camera, the parallax background and the reward burst.
+    /// </summary>
+    public static GameScene Build()
+    {
+        GameScene scene = new GameScene();
+        scene.Add<Camera>("Main Camera");
+
+        GameObject layer = new GameObject("Background");
+        layer.transform.SetParent(scene.Root.transform, false);
+        Parallax background = layer.AddComponent<Parallax>();
+        GameObject batch = new GameObject("Tiles");
+        batch.transform.SetParent(layer.transform, false);
+        for (int i = 0; i < 3; i++)
+        {
+            GameObject tile = new GameObject("Tile" + i);
+            tile.transform.SetParent(batch.transform, false);
+            tile.transform.localPosition = new Vector3(0f, 10f * (i - 1), 0f);
+        }
+        Set(background, "m_speed", 0.5f);
+        Set(background, "m_reciclingBatch", batch);
+        Set(background, "m_batchOffset", 2f);
+
+        scene.Add<ScaleDownC>("RewardBurst", burst =>
+        {
+            burst.gameObject.AddComponent<Image>().color = new Color(1f, 1f, 1f, 0f);
+            burst.transform.localScale = new Vector3(2f, 2f, 1f);
+            burst.scaleDown = new Vector3(1f, 1f, 0f);
+            burst.alphaTime = 1f;
+            burst.VFX.SetActive(false);
+        });
+        return scene;
+    }
+
+    /// <summary>Sets a serialized field as the scene file would.</summary>
+    public static void Set(object target, string field, object value)
+    {
+        for (Type type = target.GetType(); type != null; type = type.BaseType)
+        {
+            System.Reflection.FieldInfo info = type.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
+            if (info != null)
+            {
+                info.SetValue(target, value);
+                return;
+            }
+        }
+        throw new ArgumentException(field);
+    }
+
+    /// <summary>
+    /// What the screen shows: each active object with no active child, with its text, sprite or
+    /// locked button.
+    /// </summary>
+    public static IEnumerable<string> Screen()
+    {
+        foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
+        {
+            GameObject go = t.gameObject;
+            if (t.Cast<Transform>().Any(child => child.gameObject.activeSelf))
+            {
+                continue;
+            }
+            string line = PathOf(t);
+            Text text = go.GetComponent<Text>();
+            Sprite sprite = go.GetComponent<SpriteRenderer>()?.sprite ?? go.GetComponent<Image>()?.sprite;
+            Button button = go.GetComponent<Button>();
+            if (text != null)
+            {
+                line += ": \"" + text.text + "\"";
+            }
+            if (sprite != null)
+            {
+                line += " [sprite " + sprite.name + "]";
+            }
+            if (button != null && !button.interactable)
+            {
+                line += " [locked]";
+            }
+            yield return line;
+        }
+    }
+
+    private static string PathOf(Transform t)
+    {
+        return t.parent == null || t.parent.name == "Scene" ? t.name : PathOf(t.parent) + "/" + t.name;
+    }
+}

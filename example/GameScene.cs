@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
+using UI.Popups;
 
 /// <summary>
 /// The game's main scene as the engine would load it: its objects with their serialized fields set,
@@ -33,11 +34,16 @@ public sealed class GameScene
     }
 
     /// <summary>
-    /// The main scene: the camera, the parallax background and the reward burst.
+    /// The main scene: the save manager first, the settings, the camera, the parallax background,
+    /// the reward burst and the home screen; and a placeholder for each prefab the code loads.
     /// </summary>
     public static GameScene Build()
     {
+        Placeholders.Prefab<PopupForceUpgrade>(PopupForceUpgrade.PREFAB_NAME);
+
         GameScene scene = new GameScene();
+        scene.Add<FishSaveManager>("SaveManager");
+        scene.Add<FishGameSettingsManager>("GameSettings");
         scene.Add<Camera>("Main Camera");
 
         GameObject layer = new GameObject("Background");
@@ -63,6 +69,7 @@ public sealed class GameScene
             burst.alphaTime = 1f;
             burst.VFX.SetActive(false);
         });
+        scene.Add<PublishButton>("PublishButton");
         return scene;
     }
 

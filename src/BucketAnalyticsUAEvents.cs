@@ -1,8 +1,5 @@
 using System.Collections.Generic;
-using Stage;
-using StateManager;
 using UnityEngine;
-using Utility;
 
 /// <summary>
 /// Groups the ad and session tracking keys; returns false from GetAllowsCloudSave so these values

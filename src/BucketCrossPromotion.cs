@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Utility;
 
 /// <summary>
 /// Holds the cross-promotion and interstitial counters; GetAllowsCloudSave returns false, so none

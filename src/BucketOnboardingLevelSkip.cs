@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Utility;
 
 /// <summary>
 /// Does not override GetAllowsCloudSave, so it takes whatever the base class returns.

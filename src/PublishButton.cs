@@ -1,5 +1,5 @@
 using Core.Utils;
-using Kanga;
+using Evrario;
 using UnityEngine;
 
 public class PublishButton : MonoBehaviour
@@ -20,7 +20,7 @@ public class PublishButton : MonoBehaviour
 
     private string GetURL()
     {
-        KangaObjects.GameSettings gameSettings = MonoSingleton<GameSettingsManager>.Instance.GetGameSettings();
+        EvrarioObjects.GameSettings gameSettings = MonoSingleton<GameSettingsManager>.Instance.GetGameSettings();
         return gameSettings.links.publishWithEllavioLink;
     }
 

@@ -1,0 +1,19 @@
+using System;
+
+namespace EvrarioObjects
+{
+	/// <summary>
+	/// The settings the game's server sends; here they ship as Resources/GameSettings.json.
+	/// </summary>
+	[Serializable]
+	public class GameSettings
+	{
+		public Links links;
+
+		[Serializable]
+		public class Links
+		{
+			public string publishWithEllavioLink;
+		}
+	}
+}

@@ -40,6 +40,7 @@ public sealed class GameScene
     public static GameScene Build()
     {
         Placeholders.Prefab<PopupForceUpgrade>(PopupForceUpgrade.PREFAB_NAME);
+        Placeholders.Prefab<PopUpNewCharacter>(PopUpNewCharacter.PREFAB_NAME);
 
         GameScene scene = new GameScene();
         scene.Add<FishSaveManager>("SaveManager");
@@ -70,7 +71,29 @@ public sealed class GameScene
             burst.VFX.SetActive(false);
         });
         scene.Add<PublishButton>("PublishButton");
+
+        Character[] characters = new[] { "Fisherman", "Captain", "Diver", "Pirate", "Surfer" }.Select(NewCharacter).ToArray();
+        scene.Add<CharacterManager>("CharacterManager", manager =>
+        {
+            Set(manager, "m_defaultCharacter", characters[0]);
+            Set(manager, "m_vipCharacter", characters[1]);
+            Set(manager, "m_characterData", characters.Skip(2).ToArray());
+        });
+        scene.Add<FisherManCharacterController>("Fisherman");
+        scene.Add<SwapCharacterButton>("SwapCharacterButton");
         return scene;
+    }
+
+    /// <summary>A character asset; its sprites are blank placeholders named after it.</summary>
+    private static Character NewCharacter(string name)
+    {
+        Character character = ScriptableObject.CreateInstance<Character>();
+        character.name = name;
+        character.m_clientID = name.ToLowerInvariant();
+        character.m_sprite = new Sprite { name = character.m_clientID };
+        character.m_displayImage = new Sprite { name = character.m_clientID + "_portrait" };
+        character.fishermanName = "Character." + name;
+        return character;
     }
 
     /// <summary>Sets a serialized field as the scene file would.</summary>

@@ -1,5 +1,5 @@
-using Kanga.Market;
-using Kanga.Utils;
+using Evrario.Market;
+using Evrario.Utils;
 using System.Collections.Generic;
 using UnityEngine;
 using Core.Utils;
@@ -32,7 +32,7 @@ public class CharacterManager : MonoSingleton<CharacterManager>
     {
         UIEvents.SubscriptionClosed += UIEvents_SubscriptionClosed;
         GameEvents.FinishedCountingFish += GameEvents_FinishedCountingFish;
-        KangaEvents.GameSettingsUpdated += HandleGameSettingsUpdated;
+        EvrarioEvents.GameSettingsUpdated += HandleGameSettingsUpdated;
     }
 
     /// <summary>
@@ -48,7 +48,7 @@ public class CharacterManager : MonoSingleton<CharacterManager>
             string defaultClientID = m_defaultCharacter.m_clientID;
             string vipClientID = m_vipCharacter.m_clientID;
 
-            KangaObjects.Product product = ProductManager.Instance.GetProduct(ProductManager.Instance.GetSubscriptionProductID());
+            EvrarioObjects.Product product = ProductManager.Instance.GetProduct(ProductManager.Instance.GetSubscriptionProductID());
             bool hasVip = InventoryItemManager.Instance.HasPurchasedProduct(product);
             if (hasVip)
             {
@@ -82,7 +82,7 @@ public class CharacterManager : MonoSingleton<CharacterManager>
     {
         UIEvents.SubscriptionClosed -= UIEvents_SubscriptionClosed;
         GameEvents.FinishedCountingFish -= GameEvents_FinishedCountingFish;
-        KangaEvents.GameSettingsUpdated -= HandleGameSettingsUpdated;
+        EvrarioEvents.GameSettingsUpdated -= HandleGameSettingsUpdated;
     }
 
     /// <summary>
@@ -95,7 +95,7 @@ public class CharacterManager : MonoSingleton<CharacterManager>
         bool hasProducts = ProductManager.Instance.HasProducts();
         if (hasInventory && hasProducts)
         {
-            KangaObjects.Product product = ProductManager.Instance.GetProduct(ProductManager.Instance.GetSubscriptionProductID());
+            EvrarioObjects.Product product = ProductManager.Instance.GetProduct(ProductManager.Instance.GetSubscriptionProductID());
             bool hasVip = InventoryItemManager.Instance.HasPurchasedProduct(product);
             if (hasVip)
             {
@@ -139,7 +139,7 @@ public class CharacterManager : MonoSingleton<CharacterManager>
             SaveDataManager.SetString("equipped_character_", m_defaultCharacter.m_clientID);
         }
 
-        KangaObjects.Product product = ProductManager.Instance.GetProduct(ProductManager.Instance.GetSubscriptionProductID());
+        EvrarioObjects.Product product = ProductManager.Instance.GetProduct(ProductManager.Instance.GetSubscriptionProductID());
         bool hasVip = InventoryItemManager.Instance.HasPurchasedProduct(product);
         if (hasVip)
         {

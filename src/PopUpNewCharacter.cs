@@ -2,7 +2,6 @@ using Core.Audio;
 using Core.Localisation;
 using Core.Utils;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.UI;
 
 public class PopUpNewCharacter : PopupBase

@@ -1,6 +1,6 @@
 using Core.Audio;
 using Core.Utils;
-using Kanga.Utils;
+using Evrario.Utils;
 using UnityEngine;
 
 
@@ -18,7 +18,7 @@ public class SwapCharacterButton : MonoBehaviour
         // inactive.
         GameEvents.CharacterVIPSwapped += GameEvents_CharacterVIPSwapped;
         GameEvents.ShowCharacterUnlockButton += GameEvents_ShowCharacterUnlockButton;
-        KangaEvents.GameSettingsUpdated += HandleGameSettingsUpdated;
+        EvrarioEvents.GameSettingsUpdated += HandleGameSettingsUpdated;
     }
 
     void HandleGameSettingsUpdated()
@@ -45,7 +45,7 @@ public class SwapCharacterButton : MonoBehaviour
     {
         GameEvents.ShowCharacterUnlockButton -= GameEvents_ShowCharacterUnlockButton;
         GameEvents.CharacterVIPSwapped -= GameEvents_CharacterVIPSwapped;
-        KangaEvents.GameSettingsUpdated -= HandleGameSettingsUpdated;
+        EvrarioEvents.GameSettingsUpdated -= HandleGameSettingsUpdated;
     }
 
     void Start()

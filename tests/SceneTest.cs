@@ -15,11 +15,13 @@ public abstract class SceneTest : IDisposable
 
     protected SceneTest()
     {
+        AppStore.ClearPurchases();
         EngineHost.Reset(m_prefs);
     }
 
     public void Dispose()
     {
+        Assert.DoesNotContain(EngineHost.Log, line => line.StartsWith("Exception"));
         EngineHost.Reset(m_prefs);
         File.Delete(m_prefs);
     }

@@ -1,0 +1,10 @@
+using System;
+
+namespace EvrarioObjects
+{
+	[Serializable]
+	public class Product
+	{
+		public string id;
+	}
+}

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
+using UI;
 using UI.Popups;
 
 /// <summary>
@@ -23,8 +24,8 @@ public sealed class GameScene
         GameObject go = new GameObject(name);
         go.transform.SetParent(parent ?? Root.transform, false);
         T component = go.AddComponent<T>();
-        Placeholders.Fill(component);
         setup?.Invoke(component);
+        Placeholders.Fill(component);
         return component;
     }
 
@@ -41,6 +42,9 @@ public sealed class GameScene
     {
         Placeholders.Prefab<PopupForceUpgrade>(PopupForceUpgrade.PREFAB_NAME);
         Placeholders.Prefab<PopUpNewCharacter>(PopUpNewCharacter.PREFAB_NAME);
+        Placeholders.Prefab<PopupNoConnection>("Prefabs/PopUps/PopUpNoConnection");
+        GameObject wheel = Placeholders.Prefab<SpinTheWheelPopup>(SpinTheWheelPopup.PREFAB_NAME);
+        Set(wheel.GetComponent<SpinTheWheelPopup>(), "m_animSFXTime", new AnimationCurve(new Keyframe(0f, 0.1f), new Keyframe(1f, 0.5f)));
 
         GameScene scene = new GameScene();
         scene.Add<FishSaveManager>("SaveManager");
@@ -62,14 +66,12 @@ public sealed class GameScene
         Set(background, "m_reciclingBatch", batch);
         Set(background, "m_batchOffset", 2f);
 
-        scene.Add<ScaleDownC>("RewardBurst", burst =>
-        {
-            burst.gameObject.AddComponent<Image>().color = new Color(1f, 1f, 1f, 0f);
-            burst.transform.localScale = new Vector3(2f, 2f, 1f);
-            burst.scaleDown = new Vector3(1f, 1f, 0f);
-            burst.alphaTime = 1f;
-            burst.VFX.SetActive(false);
-        });
+        ScaleDownC burst = scene.Add<ScaleDownC>("RewardBurst");
+        burst.gameObject.AddComponent<Image>().color = new Color(1f, 1f, 1f, 0f);
+        burst.transform.localScale = new Vector3(2f, 2f, 1f);
+        burst.scaleDown = new Vector3(1f, 1f, 0f);
+        burst.alphaTime = 1f;
+        burst.VFX.SetActive(false);
         scene.Add<PublishButton>("PublishButton");
 
         Character[] characters = new[] { "Fisherman", "Captain", "Diver", "Pirate", "Surfer" }.Select(NewCharacter).ToArray();
@@ -81,6 +83,13 @@ public sealed class GameScene
         });
         scene.Add<FisherManCharacterController>("Fisherman");
         scene.Add<SwapCharacterButton>("SwapCharacterButton");
+
+        // The spin wheel's tutorial steps are not part of the game's scripts, so it is off.
+        scene.Add<FTUEManager>("FTUEManager", ftue => Set(ftue, "m_spinWheelFTUEEnabled", false));
+        SpinWheelButton wheelButton = scene.Add<SpinWheelButton>("SpinWheelButton", button => Set(button, "m_button", button.gameObject.AddComponent<Button>()));
+        scene.Add<SpinWheelEnabler>("SpinWheelEnabler", enabler => Set(enabler, "m_gameObjects", new[] { wheelButton.gameObject }));
+        scene.Add<RewardIconContainer>("RewardIcons");
+        scene.Add<BoostIconDisplay>("BoostBadge");
         return scene;
     }
 
@@ -113,21 +122,21 @@ public sealed class GameScene
 
     /// <summary>
     /// What the screen shows: each active object with no active child, with its text, sprite or
-    /// locked button.
+    /// locked button, and each locked button.
     /// </summary>
     public static IEnumerable<string> Screen()
     {
         foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
         {
             GameObject go = t.gameObject;
-            if (t.Cast<Transform>().Any(child => child.gameObject.activeSelf))
+            Button button = go.GetComponent<Button>();
+            if (t.Cast<Transform>().Any(child => child.gameObject.activeSelf) && (button == null || button.interactable))
             {
                 continue;
             }
             string line = PathOf(t);
             Text text = go.GetComponent<Text>();
             Sprite sprite = go.GetComponent<SpriteRenderer>()?.sprite ?? go.GetComponent<Image>()?.sprite;
-            Button button = go.GetComponent<Button>();
             if (text != null)
             {
                 line += ": \"" + text.text + "\"";

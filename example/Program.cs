@@ -5,8 +5,9 @@ using UnityEngine;
 
 /// <summary>
 /// Plays the main scene, then takes taps from standard input, one a line: "Component.Method", with
-/// an optional text argument after a space. After each tap it runs two seconds of frames and prints
-/// the log and what the screen shows. PlayerPrefs are kept in the file named by --prefs.
+/// an optional text argument after a space; a tap on an object whose button is locked does nothing.
+/// After each tap it runs two seconds of frames and prints the log and what the screen shows.
+/// PlayerPrefs are kept in the file named by --prefs.
 /// </summary>
 public static class Program
 {
@@ -57,6 +58,12 @@ public static class Program
         if (method == null)
         {
             Console.WriteLine("no " + target + " on the screen");
+            return;
+        }
+        UnityEngine.UI.Button button = component.GetComponent<UnityEngine.UI.Button>();
+        if (button != null && !button.interactable)
+        {
+            Console.WriteLine(target + " is locked");
             return;
         }
         try

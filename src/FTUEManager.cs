@@ -7,8 +7,23 @@ using UnityEngine;
 public class FTUEManager : MonoSingleton<FTUEManager>
 {
     private const string CHARACTER_FTUE = "character_ftue";
+    /// <summary>
+    /// Set by SpinTheWheelPopup when it opens.
+    /// </summary>
+    private const string SPIN_WHEEL_FTUE = "spin_wheel_ftue";
 
     [SerializeField] private bool m_characterFTUEEnabled = true;
+    [SerializeField] private bool m_spinWheelFTUEEnabled = true;
+
+    public bool IsSpinWheelFTUEEnabled()
+    {
+        return m_spinWheelFTUEEnabled;
+    }
+
+    public bool HasSeenSpinWheelFTUE()
+    {
+        return SaveDataManager.GetBool(SPIN_WHEEL_FTUE, false);
+    }
 
     public bool IsCharacterFTUEEnabled()
     {

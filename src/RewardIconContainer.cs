@@ -1,5 +1,5 @@
 using Core.Utils;
-using Kanga;
+using Evrario;
 using UnityEngine;
 
 public class RewardIconContainer: MonoBehaviour

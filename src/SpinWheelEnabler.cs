@@ -1,7 +1,5 @@
-using FTUE.Steps;
 using Evrario.Utils;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 
 /// <summary>
 /// Shows the spin wheel objects only when server settings enable the wheel.

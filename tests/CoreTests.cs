@@ -22,7 +22,7 @@ public class CoreTests : SceneTest
             { BucketCrossPromotion.PROMOTION_DAY, "BUCKET_CROSS_PROMOTION" },
             { BucketAnalyticsUAEvents.ANALYTICS_UA_EVENTS_TIMESTAMPS, "ANALYTICS_UA_EVENTS_PROMOTION" },
             { BucketOnboardingLevelSkip.CURRENT_LEVEL_FAILS, "BUCKET_ONBOARDING_LEVEL_SKIP" },
-            { BucketSpinWheel.ACTIVE_PRIZE, "Spinwheel" },
+            { BucketSpinWheel.DAY_LAST_USED, "Spinwheel" },
             { "unlocked_char_", "DEFAULT" },
         };
         foreach (var pair in registered)

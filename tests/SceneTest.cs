@@ -16,6 +16,7 @@ public abstract class SceneTest : IDisposable
     protected SceneTest()
     {
         AppStore.ClearPurchases();
+        AdNetwork.RewardedVideoAvailable = true;
         EngineHost.Reset(m_prefs);
     }
 

@@ -11,6 +11,7 @@ namespace FishServerObjects
 	public class FishGameSettings : GameSettings
 	{
 		public CharacterSettings characterSettings;
+		public SpinWheelSettings spinWheelSettings;
 
 		[Serializable]
 		public class CharacterSettings
@@ -26,6 +27,34 @@ namespace FishServerObjects
 			{
 				public float distance;
 				public string clientID;
+			}
+		}
+
+		[Serializable]
+		public class SpinWheelSettings
+		{
+			public bool enabled;
+			public bool alwaysRewardAdForSpin;
+			public bool firstSpinOfDayFree;
+
+			/// <summary>
+			/// Both tables hold one entry per SpinTheWheelPopup.Prize, in its order.
+			/// </summary>
+			public Prize[] prizes;
+			public Prize[] prizesForFirstUnlock;
+
+			[Serializable]
+			public class Prize
+			{
+				/// <summary>
+				/// The weight of the prize against the others of its table.
+				/// </summary>
+				public int probability;
+
+				/// <summary>
+				/// How long the prize runs, in seconds; read from the prizes table.
+				/// </summary>
+				public int duration;
 			}
 		}
 	}

@@ -23,7 +23,7 @@ namespace Core.Localisation
 					int equals = line.IndexOf('=');
 					if (equals > 0)
 					{
-						s_strings[line.Substring(0, equals).Trim()] = line.Substring(equals + 1).Trim();
+						s_strings[line.Substring(0, equals).Trim()] = line.Substring(equals + 1).TrimEnd('\r');
 					}
 				}
 			}

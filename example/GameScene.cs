@@ -43,6 +43,7 @@ public sealed class GameScene
         Placeholders.Prefab<PopupForceUpgrade>(PopupForceUpgrade.PREFAB_NAME);
         Placeholders.Prefab<PopUpNewCharacter>(PopUpNewCharacter.PREFAB_NAME);
         Placeholders.Prefab<PopupNoConnection>("Prefabs/PopUps/PopUpNoConnection");
+        Placeholders.Prefab<MissionWidget>("Prefabs/Widgets/MissionWidget").AddComponent<UIAnimator>();
         GameObject wheel = Placeholders.Prefab<SpinTheWheelPopup>(SpinTheWheelPopup.PREFAB_NAME);
         Set(wheel.GetComponent<SpinTheWheelPopup>(), "m_animSFXTime", new AnimationCurve(new Keyframe(0f, 0.1f), new Keyframe(1f, 0.5f)));
 
@@ -90,6 +91,7 @@ public sealed class GameScene
         scene.Add<SpinWheelEnabler>("SpinWheelEnabler", enabler => Set(enabler, "m_gameObjects", new[] { wheelButton.gameObject }));
         scene.Add<RewardIconContainer>("RewardIcons");
         scene.Add<BoostIconDisplay>("BoostBadge");
+        scene.Add<MissionHandler>("MissionHandler");
         return scene;
     }
 

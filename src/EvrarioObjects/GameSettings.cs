@@ -9,11 +9,19 @@ namespace EvrarioObjects
 	public class GameSettings
 	{
 		public Links links;
+		public QuestSettings questSettings;
 
 		[Serializable]
 		public class Links
 		{
 			public string publishWithEllavioLink;
+		}
+
+		[Serializable]
+		public class QuestSettings
+		{
+			public bool enabled;
+			public bool shouldQuestsBeRandom;
 		}
 	}
 }

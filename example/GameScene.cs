@@ -43,6 +43,7 @@ public sealed class GameScene
         Placeholders.Prefab<PopupForceUpgrade>(PopupForceUpgrade.PREFAB_NAME);
         Placeholders.Prefab<PopUpNewCharacter>(PopUpNewCharacter.PREFAB_NAME);
         Placeholders.Prefab<PopupNoConnection>("Prefabs/PopUps/PopUpNoConnection");
+        Placeholders.Prefab<PopupGoFishSubscription>(PopUpSubscription.PREFAB_NAME);
         Placeholders.Prefab<MissionWidget>("Prefabs/Widgets/MissionWidget").AddComponent<UIAnimator>();
         GameObject wheel = Placeholders.Prefab<SpinTheWheelPopup>(SpinTheWheelPopup.PREFAB_NAME);
         Set(wheel.GetComponent<SpinTheWheelPopup>(), "m_animSFXTime", new AnimationCurve(new Keyframe(0f, 0.1f), new Keyframe(1f, 0.5f)));
@@ -92,6 +93,9 @@ public sealed class GameScene
         scene.Add<RewardIconContainer>("RewardIcons");
         scene.Add<BoostIconDisplay>("BoostBadge");
         scene.Add<MissionHandler>("MissionHandler");
+        scene.Add<SubscriptionButton>("SubscriptionButton", button => Set(button, "m_location", SpecialOfferLocations.LOCATION_HOME_SCREEN));
+        scene.Add<Core.Analytics.TenjinSetup>("TenjinSetup");
+        scene.Add<AppsFlyerTrackerCallbacks>("AppsFlyerTrackerCallbacks");
         return scene;
     }
 

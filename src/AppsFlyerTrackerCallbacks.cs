@@ -51,7 +51,7 @@ public class AppsFlyerTrackerCallbacks : Core.Utils.MonoSingleton<AppsFlyerTrack
 
             // Status is passed through even when empty or unrecognised; campaign and source are
             // set only for non-organic users.
-            KangaObjects.Player.Acquisition acquiData = new KangaObjects.Player.Acquisition()
+            EvrarioObjects.Player.Acquisition acquiData = new EvrarioObjects.Player.Acquisition()
             {
                 status = status,
                 campaign = campaign,

@@ -10,6 +10,7 @@ namespace EvrarioObjects
 	{
 		public Links links;
 		public QuestSettings questSettings;
+		public SubscriptionSettings subscriptionSettings;
 
 		[Serializable]
 		public class Links
@@ -22,6 +23,17 @@ namespace EvrarioObjects
 		{
 			public bool enabled;
 			public bool shouldQuestsBeRandom;
+		}
+
+		[Serializable]
+		public class SubscriptionSettings
+		{
+			public bool enabled;
+
+			/// <summary>
+			/// The subscription button shows from this day after install on; the install day is 0.
+			/// </summary>
+			public int showSubscriptionButtonAfterXDays;
 		}
 	}
 }

@@ -12,6 +12,18 @@ namespace FishServerObjects
 	{
 		public CharacterSettings characterSettings;
 		public SpinWheelSettings spinWheelSettings;
+		public FishSubscriptionSettings fishSubscriptionSettings;
+
+		/// <summary>
+		/// When the subscription popup shows by itself, counted in casts.
+		/// </summary>
+		[Serializable]
+		public class FishSubscriptionSettings
+		{
+			public int totalTimesToShow;
+			public int castsUntilFirstShow;
+			public int castsForRepeatShow;
+		}
 
 		[Serializable]
 		public class CharacterSettings

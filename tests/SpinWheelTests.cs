@@ -159,7 +159,6 @@ public class SpinWheelTests : SceneTest
 
         Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
         AdNetwork.RewardedVideoAvailable = true;
-        UnityEngine.Random.InitState(1);
         wheel.OnSpinPressed();
         Assert.False(Part(wheel, "closeButton").activeSelf || Part(wheel, "watchAdIcon").activeSelf);
         Assert.Contains(EngineHost.Log, line => line.StartsWith("[analytics] spin_wheel cost_string=reward_ad"));

@@ -115,7 +115,6 @@ namespace UnityEngine
     {
         private sealed class Store
         {
-            public Dictionary<string, int> ints { get; set; } = new Dictionary<string, int>();
             public Dictionary<string, float> floats { get; set; } = new Dictionary<string, float>();
             public Dictionary<string, string> strings { get; set; } = new Dictionary<string, string>();
         }
@@ -128,10 +127,6 @@ namespace UnityEngine
             s_file = file;
             s_store = File.Exists(file) ? JsonSerializer.Deserialize<Store>(File.ReadAllText(file)) : new Store();
         }
-
-        public static int GetInt(string key, int defaultValue = 0) { return s_store.ints.TryGetValue(key, out int v) ? v : defaultValue; }
-
-        public static void SetInt(string key, int value) { s_store.ints[key] = value; }
 
         public static float GetFloat(string key, float defaultValue = 0f) { return s_store.floats.TryGetValue(key, out float v) ? v : defaultValue; }
 

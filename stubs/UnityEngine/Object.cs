@@ -43,11 +43,6 @@ namespace UnityEngine
             return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this);
         }
 
-        public override string ToString()
-        {
-            return name;
-        }
-
         public static T Instantiate<T>(T original) where T : Object
         {
             return Instantiate(original, null);
@@ -89,10 +84,6 @@ namespace UnityEngine
         internal bool m_activeSelf = true;
         internal bool m_isAsset;
         private readonly Transform m_transform;
-
-        public GameObject() : this("New Game Object")
-        {
-        }
 
         public GameObject(string name)
         {
@@ -228,12 +219,7 @@ namespace UnityEngine
             set { localPosition = m_parent == null ? value : value - m_parent.position; }
         }
 
-        public Transform parent { get { return m_parent; } set { SetParent(value, true); } }
-
-        public void SetParent(Transform parent)
-        {
-            SetParent(parent, true);
-        }
+        public Transform parent { get { return m_parent; } }
 
         public void SetParent(Transform parent, bool worldPositionStays)
         {

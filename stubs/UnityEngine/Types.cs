@@ -16,8 +16,6 @@ namespace UnityEngine
 
         public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
 
-        public static Vector2 operator /(Vector2 a, float d) { return new Vector2(a.x / d, a.y / d); }
-
         public override string ToString() { return "(" + x + ", " + y + ")"; }
     }
 
@@ -111,9 +109,7 @@ namespace UnityEngine
 
     public static class Random
     {
-        private static System.Random s_random = new System.Random();
-
-        public static void InitState(int seed) { s_random = new System.Random(seed); }
+        private static readonly System.Random s_random = new System.Random();
 
         /// <summary>Max is exclusive, as in Unity's int form.</summary>
         public static int Range(int min, int max) { return max <= min ? min : s_random.Next(min, max); }

@@ -19,10 +19,14 @@ public sealed class GameScene
         Root.SetActive(false);
     }
 
-    public T Add<T>(string name, Action<T> setup = null, Transform parent = null) where T : Component
+    /// <summary>
+    /// Adds an object with a T. The setup sets fields before every reference still empty gets a blank
+    /// placeholder child.
+    /// </summary>
+    public T Add<T>(string name, Action<T> setup = null) where T : Component
     {
         GameObject go = new GameObject(name);
-        go.transform.SetParent(parent ?? Root.transform, false);
+        go.transform.SetParent(Root.transform, false);
         T component = go.AddComponent<T>();
         setup?.Invoke(component);
         Placeholders.Fill(component);
@@ -53,20 +57,20 @@ public sealed class GameScene
         scene.Add<FishGameSettingsManager>("GameSettings");
         scene.Add<Camera>("Main Camera");
 
-        GameObject layer = new GameObject("Background");
-        layer.transform.SetParent(scene.Root.transform, false);
-        Parallax background = layer.AddComponent<Parallax>();
-        GameObject batch = new GameObject("Tiles");
-        batch.transform.SetParent(layer.transform, false);
-        for (int i = 0; i < 3; i++)
+        scene.Add<Parallax>("Background", background =>
         {
-            GameObject tile = new GameObject("Tile" + i);
-            tile.transform.SetParent(batch.transform, false);
-            tile.transform.localPosition = new Vector3(0f, 10f * (i - 1), 0f);
-        }
-        Set(background, "m_speed", 0.5f);
-        Set(background, "m_reciclingBatch", batch);
-        Set(background, "m_batchOffset", 2f);
+            GameObject batch = new GameObject("Tiles");
+            batch.transform.SetParent(background.transform, false);
+            for (int i = 0; i < 3; i++)
+            {
+                GameObject tile = new GameObject("Tile" + i);
+                tile.transform.SetParent(batch.transform, false);
+                tile.transform.localPosition = new Vector3(0f, 10f * (i - 1), 0f);
+            }
+            Set(background, "m_speed", 0.5f);
+            Set(background, "m_reciclingBatch", batch);
+            Set(background, "m_batchOffset", 2f);
+        });
 
         ScaleDownC burst = scene.Add<ScaleDownC>("RewardBurst");
         burst.gameObject.AddComponent<Image>().color = new Color(1f, 1f, 1f, 0f);

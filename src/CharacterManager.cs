@@ -167,7 +167,7 @@ public class CharacterManager : MonoSingleton<CharacterManager>
 
 	/// <summary>
 	/// Depth unlocks run before the list is rebuilt, so characters unlocked here are included. The
-	/// saved character is unlocked last and reported to analytics even if it was already unlocked.
+	/// saved character is unlocked last, unless the depth unlocks already did.
 	/// </summary>
 	public void CharacterSaved(Character character, float depth, bool equip = true)
     {
@@ -178,7 +178,10 @@ public class CharacterManager : MonoSingleton<CharacterManager>
 		{
 			GameEvents.SendCharacterEquipped(character.m_clientID);
 		}
-        UnlockCharacter(character, depth);
+        if (!SaveDataManager.GetBool("unlocked_char_", character.m_clientID, false))
+        {
+            UnlockCharacter(character, depth);
+        }
     }
 
     /// <summary>
@@ -240,7 +243,7 @@ public class CharacterManager : MonoSingleton<CharacterManager>
 
     /// <summary>
     /// Returns the first entry in settings order whose distance is reached, not the deepest.
-    /// Entries with a distance of zero or less never unlock.
+    /// Entries with a distance of zero or less, or an unknown ID, never unlock.
     /// </summary>
     public Character CanUnlockCharacterAtDepth(float depth)
     {
@@ -253,9 +256,10 @@ public class CharacterManager : MonoSingleton<CharacterManager>
                 for (int i = 0; i < saveDistances.Count; i++)
                 {
                     FishServerObjects.FishGameSettings.CharacterSettings.CharacterSaveDistance saveDistance = saveDistances[i];
-                    if (depth >= saveDistance.distance && saveDistance.distance > 0 && !SaveDataManager.GetBool("unlocked_char_", saveDistance.clientID, false))
+                    Character character = GetCharacterDataForKey(saveDistance.clientID);
+                    if (depth >= saveDistance.distance && saveDistance.distance > 0 && !SaveDataManager.GetBool("unlocked_char_", saveDistance.clientID, false) && character != null)
                     {
-                        return GetCharacterDataForKey(saveDistance.clientID);
+                        return character;
                     }
                 }
             }
@@ -280,16 +284,17 @@ public class CharacterManager : MonoSingleton<CharacterManager>
                 for (int i = 0; i < saveDistances.Count; i++)
                 {
                     FishServerObjects.FishGameSettings.CharacterSettings.CharacterSaveDistance saveDistance = saveDistances[i];
-                    if (depth >= saveDistance.distance && saveDistance.distance > 0 && !SaveDataManager.GetBool("unlocked_char_", saveDistance.clientID, false))
+                    Character character = GetCharacterDataForKey(saveDistance.clientID);
+                    if (depth >= saveDistance.distance && saveDistance.distance > 0 && !SaveDataManager.GetBool("unlocked_char_", saveDistance.clientID, false) && character != null)
                     {
-                        charactersToUnlock.Add(GetCharacterDataForKey(saveDistance.clientID));
+                        charactersToUnlock.Add(character);
                     }
                 }
             }
         }
 
         // Unlocking happens after the scan so the saved flags are not changed mid-iteration.
-        // Entries for unknown IDs add null here.
+        // Entries for unknown IDs are skipped.
         foreach(Character character in charactersToUnlock)
         {
             UnlockCharacter(character, depth);

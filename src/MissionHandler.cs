@@ -227,7 +227,8 @@ public class MissionHandler : BaseBehaviour
 
         // Determine if we should auto randomize the missions
         Quest newQuest = null;
-        // In random mode the new quest is started before the current one is reset.
+        // The new quest is started before the current one is reset, so the current one is not
+        // picked again.
         if( this.ShouldQuestsBeRandom() == true )
         {
             newQuest = qSystem.StartRandomQuest();
@@ -237,6 +238,7 @@ public class MissionHandler : BaseBehaviour
         {
             // The saved index is only advanced in HandleMissionRewarded.
             newQuest = qSystem.StartQuestByIndex(this.GetCurrentMissionIndex());
+            qSystem.ResetQuest(m_currentQuest);
         }
         newQuest.IsNew = true;
 
@@ -244,8 +246,17 @@ public class MissionHandler : BaseBehaviour
         // Set new quest
         m_currentQuest = newQuest;
         
+        // With no widget there is no outro. A disabled handler builds its widget in OnEnable.
+        if (m_widget == null)
+        {
+            if (enabled && gameObject.activeInHierarchy)
+            {
+                Transform parent = m_overrideParentTransform != null ? m_overrideParentTransform : transform;
+                m_widget = MissionWidget.CreateMissionWidget(newQuest, parent, m_onlyShowCompleted);
+            }
+        }
         // Wait for widget to finish outro and then set up new quest and do the appear tween
-        if (m_waitForOutro)
+        else if (m_waitForOutro)
         {
             m_widget.DoOutroAnimation(delegate ()
             {

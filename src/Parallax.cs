@@ -26,8 +26,8 @@ public class Parallax : MonoBehaviour
 
     private void CalulateBatchSize()
     {
-        Vector3 bottom = Vector3.zero;
-        Vector3 top = Vector3.zero;
+        Vector3 bottom = m_reciclingBatch.transform.position;
+        Vector3 top = bottom;
         foreach (Transform t in m_reciclingBatch.transform)
         {
             if(t.position.y < bottom.y)
@@ -41,7 +41,7 @@ public class Parallax : MonoBehaviour
             }
         }
 
-        // Bottom and top start at zero, so the measured span always includes the batch origin even
+        // Bottom and top start at the batch origin, so the measured span always includes it even
         // if every child lies above or below it.
         m_batchSize = top.y - bottom.y;
         m_diffBottom = m_reciclingBatch.transform.position.y - bottom.y;
@@ -71,16 +71,16 @@ public class Parallax : MonoBehaviour
     private void SetAtLeftof(GameObject go, GameObject of)
     {
         Vector3 result = of.transform.position;
-        // The anchor is dropped by its own distance to its lowest child plus half the batch height
-        // plus the gap.
-        result.y = result.y - m_diffBottom - m_batchSize * 0.5f - m_batchOffset;
+        // The anchor is dropped by the batch height plus the gap, wherever the anchor lies between
+        // its children.
+        result.y = result.y - m_batchSize - m_batchOffset;
         go.transform.position = result;
     }
 
     private void SetAtRightof(GameObject go, GameObject of)
     {
         Vector3 result = of.transform.position;
-        result.y += m_diffTop + m_batchSize * 0.5f + m_batchOffset;
+        result.y += m_batchSize + m_batchOffset;
         go.transform.position = result;
     }
 
@@ -136,14 +136,14 @@ public class Parallax : MonoBehaviour
             GameObject currentBatch = m_reciclingPool[m_currentIndex];
             float currentY = currentBatch.transform.position.y;
             float cameraY = Camera.main.transform.position.y;
-            // Recycling happens once the camera passes the middle of the gap after the current
-            // tile's top edge, so the neighbour is already placed before the view reaches the
-            // edge.
+            // Recycling happens once the camera passes the middle of the gap past the current
+            // tile's top or bottom edge, so the neighbour is already placed before the view
+            // reaches the edge.
             if(cameraY > (currentY + m_diffTop + m_batchOffset*0.5))
             {
                 RecicleToRight();
             }
-            else if (cameraY < (currentY - m_diffTop - m_batchOffset*0.5))
+            else if (cameraY < (currentY - m_diffBottom - m_batchOffset*0.5))
             {
                 RecicleToLeft();
             }

@@ -26,13 +26,15 @@ public static class QuaternionExtension
     {
         float dot = Quaternion.Dot(p, q);
         if (shortWay && dot < 0.0f) return Slerp(ScalarMultiply(p, -1.0f), q, t, true);
+        // Equal rotations leave no angle to divide by, so they blend linearly.
+        if (dot >= 1.0f) return Lerp(p, q, t, false);
 
         float theta = Mathf.Acos(dot);
 
         Quaternion s1 = ScalarMultiply(p, Mathf.Sin((1.0f - t)*theta));
         Quaternion s2 = ScalarMultiply(q, Mathf.Sin(t*theta));
 
-        // When p and q are equal or opposite, sin(theta) is zero and this divides by zero.
+        // When p and q are opposite, sin(theta) is all but zero.
         float s3 = 1/Mathf.Sin(theta);
 
         return ScalarMultiply(Add(s1, s2), s3);

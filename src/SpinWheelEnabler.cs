@@ -12,9 +12,10 @@ public class SpinWheelEnabler : MonoBehaviour
     private void Awake()
     {
         EvrarioEvents.GameSettingsUpdated += GameSettingsReceived;
-        // Hidden until settings arrive, so the wheel never shows against stale or missing
-        // settings.
+        // Hidden while settings are missing. They may already be loaded before this object wakes,
+        // so they are checked once now.
         ForceHide();
+        GameSettingsReceived();
     }
 
     private void OnDestroy()

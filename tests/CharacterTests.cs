@@ -49,6 +49,9 @@ public class CharacterTests : SceneTest
     {
         Play();
         CharacterManager manager = CharacterManager.Instance;
+        // A character the settings name but the game doesn't have is passed over.
+        FishGameSettingsManager.Instance.GetGameSettings().characterSettings.characterSaveDistances.Insert(0,
+            new FishServerObjects.FishGameSettings.CharacterSettings.CharacterSaveDistance { distance = 50f, clientID = "mermaid" });
         Assert.Null(manager.CanUnlockCharacterAtDepth(90f));
         Character diver = manager.CanUnlockCharacterAtDepth(300f);
         Assert.Equal("diver", diver.m_clientID);
@@ -60,7 +63,7 @@ public class CharacterTests : SceneTest
         popup.OnClaimPressed();
         Assert.True(Logged("[analytics] character_unlocked id=0 depth=300 character_id=diver world_id=sunny_bay"));
         Assert.True(Logged("[analytics] character_unlocked id=1 depth=300 character_id=pirate world_id=sunny_bay"));
-        Assert.True(Logged("[analytics] character_unlocked id=2 depth=300 character_id=diver world_id=sunny_bay"));
+        Assert.False(Logged("[analytics] character_unlocked id=2 depth=300 character_id=diver world_id=sunny_bay"));
         Assert.Equal(diver, manager.GetEquippedCharacter());
         // The tutorial was due: it starts now and the fisherman is left to it.
         Assert.True(FTUEManager.Instance.HasSeenCharacterFTUE());

@@ -15,8 +15,8 @@ public class GroundTests : SceneTest
         EngineHost.RunFrames(1);
         Assert.Equal(5f, layer.position.y, 3);
 
-        // Tiles: the source batch in the middle, copies 22 below and above (half the height 20, the
-        // distance to the edge 10 and the gap 2).
+        // Tiles: the source batch in the middle, copies 22 below and above (the height 20 and the
+        // gap 2).
         Transform[] tiles = layer.Cast<Transform>().ToArray();
         Transform middle = tiles[0], below = tiles[1], above = tiles[2];
         Assert.Equal(-22f, below.position.y - middle.position.y, 3);
@@ -29,6 +29,36 @@ public class GroundTests : SceneTest
         camera.position = Vector3.zero;
         EngineHost.RunFrames(1);
         Assert.Equal(-22f, below.position.y - middle.position.y, 3);
+    }
+
+    [Fact]
+    public void ParallaxMeasuresABatchAwayFromZeroAndOffCentreFromItsChildren()
+    {
+        GameScene scene = new GameScene();
+        Transform camera = scene.Add<Camera>("Main Camera").transform;
+        Parallax layer = scene.Add<Parallax>("Background", background =>
+        {
+            GameObject batch = new GameObject("Tiles");
+            batch.transform.SetParent(background.transform, false);
+            batch.transform.localPosition = new Vector3(0f, 100f, 0f);
+            for (int i = 0; i < 3; i++)
+            {
+                GameObject tile = new GameObject("Tile" + i);
+                tile.transform.SetParent(batch.transform, false);
+                tile.transform.localPosition = new Vector3(0f, 10f * i, 0f);
+            }
+            GameScene.Set(background, "m_reciclingBatch", batch);
+            GameScene.Set(background, "m_batchOffset", 2f);
+        });
+        scene.Play();
+        Transform[] tiles = layer.transform.Cast<Transform>().ToArray();
+        Assert.Equal(-22f, tiles[1].position.y, 3);
+        Assert.Equal(22f, tiles[2].position.y, 3);
+
+        // The tile spans 0 to 20 above its anchor, so the camera 5 below it is past its lower edge.
+        camera.position = new Vector3(0f, -5f, 0f);
+        EngineHost.RunFrames(1);
+        Assert.Equal(-44f, tiles[2].position.y, 3);
     }
 
     [Fact]
@@ -49,6 +79,7 @@ public class GroundTests : SceneTest
         Assert.Equal(-0.9238795f, shortSlerp.w, 5);
         Assert.Equal(-0.9238795f, longSlerp.z, 5);
         Assert.Equal(0.3826834f, longSlerp.w, 5);
+        Assert.Equal(1f, QuaternionExtension.Slerp(p, p, 0.5f, true).w, 5);
     }
 
     [Theory]

@@ -121,5 +121,15 @@ public class MissionTests : SceneTest
         EngineHost.RunSeconds(1.1f);
         Assert.False(widget);
         Assert.Equal("Dive 500 m in all", Text(Widgets().Single(), "descText"));
+
+        // The swapped-out mission goes back to the queue, and a hidden handler shows its swap later.
+        Restart();
+        Assert.Equal("Dive 500 m in all", Text(Widgets().Single(), "descText"));
+        GameObject handler = Find<MissionHandler>().gameObject;
+        handler.SetActive(false);
+        EngineHost.RunFrames(1);
+        Core.Events.MissionEvents.SendSwapMissionRequestEvent();
+        handler.SetActive(true);
+        Assert.Equal("Catch 20 fish", Text(Widgets().Single(), "descText"));
     }
 }

@@ -28,8 +28,9 @@ public class SpinWheelTests : SceneTest
     [Fact]
     public void EnablerShowsTheWheelOnceSettingsArriveWhenItsTutorialAllows()
     {
+        // The settings are read before the enabler wakes.
         GameScene.Build().Play();
-        Assert.Null(Find<SpinWheelButton>());
+        Assert.NotNull(Find<SpinWheelButton>());
         EngineHost.RunFrames(1);
         Assert.NotNull(Find<SpinWheelButton>());
 

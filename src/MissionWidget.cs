@@ -135,7 +135,7 @@ public class MissionWidget : BaseBehaviour
             int rewardAmount = m_quest.Rewards != null && m_quest.Rewards.Length > 0 ? m_quest.Rewards[0].Ammount : 0;
 
             this.SendMissionCompleteAnalytic();
-            MissionEvents.SendMissionRewardedEventEvent(rewardAmount);
+            MissionEvents.SendMissionRewardedEvent(rewardAmount);
         }
         else if (onlyShowCompleted == true)
         {

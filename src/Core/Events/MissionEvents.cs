@@ -18,7 +18,7 @@ namespace Core.Events
 			RequestedSwapMission?.Invoke();
 		}
 
-		public static void SendMissionRewardedEventEvent(int reward)
+		public static void SendMissionRewardedEvent(int reward)
 		{
 			MissionRewarded?.Invoke(reward);
 		}

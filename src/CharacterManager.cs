@@ -208,8 +208,7 @@ public class CharacterManager : MonoSingleton<CharacterManager>
 
     public Character GetEquippedCharacter()
     {
-        Character charData = GetCharacterDataForKey(SaveDataManager.GetString("equipped_character_", string.Empty));
-        return charData;
+        return GetCharacterDataForKey(SaveDataManager.GetString("equipped_character_", string.Empty));
     }
 
     public bool IsVIPCharacterEquipped()

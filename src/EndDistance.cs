@@ -20,11 +20,10 @@ public class EndDistance : MonoBehaviour
 		// shows no "new best" badge.
 		bool isNewBest = false;
 		float bestDistance = PlayerPrefs.GetFloat(DISTANCE_DATA, 0.0f);
-		float thisDistance = distance;
-		if (thisDistance > bestDistance)
+		if (distance > bestDistance)
 		{
 			isNewBest = true;
-			PlayerPrefs.SetFloat(DISTANCE_DATA, thisDistance);
+			PlayerPrefs.SetFloat(DISTANCE_DATA, distance);
 		}
 
 		if (isNewBest)
@@ -32,7 +31,7 @@ public class EndDistance : MonoBehaviour
 			NewBest();
 			foreach (Text obj in m_distanceText)
 			{
-				obj.text = thisDistance.ToString("F0") + " m";
+				obj.text = distance.ToString("F0") + " m";
 			}
 		}
 		else

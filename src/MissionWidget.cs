@@ -45,7 +45,7 @@ public class MissionWidget : BaseBehaviour
     {
         // Create the mission
         GameObject obj = Resources.Load(MISSION_WIDGET_PREFAB) as GameObject;
-        GameObject go = Instantiate(obj, parent) as GameObject;
+        GameObject go = Instantiate(obj, parent);
         MissionWidget missionWidget = go.GetComponent<MissionWidget>();
         missionWidget.Init(quest, onlyShowCompleted);
 
@@ -240,7 +240,7 @@ public class MissionWidget : BaseBehaviour
         }
         else
         {
-            PopupNoConnection popup = PopupBase.ShowPopup<PopupNoConnection>("Prefabs/PopUps/PopUpNoConnection");
+            PopupBase.ShowPopup<PopupNoConnection>("Prefabs/PopUps/PopUpNoConnection");
         }
     }
 

@@ -282,7 +282,7 @@ public class SpinTheWheelPopup : PopupBase
         
         for (int i = 0; i < prizes.Length; ++i)
         {
-            probability.Add((float)prizes[i].probability);
+            probability.Add(prizes[i].probability);
         }
 
         float totalProbability = 0f;

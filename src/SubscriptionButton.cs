@@ -72,6 +72,6 @@ public class SubscriptionButton : BaseBehaviour {
 
 		AudioManager.Instance.PlayOneShot("AUDIO_SFX_CONFIRM", 2, 1f);
 
-		var basePopup = PopupBase.ShowPopup<PopUpSubscription>("Prefabs/PopUps/PopUpSubscription",  null);
+		PopupBase.ShowPopup<PopUpSubscription>(PopUpSubscription.PREFAB_NAME,  null);
 	}
 }

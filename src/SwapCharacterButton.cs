@@ -31,7 +31,6 @@ public class SwapCharacterButton : MonoBehaviour
     /// </summary>
     void GameEvents_ShowCharacterUnlockButton()
     {
-        var totalChars = MonoSingleton<CharacterManager>.Instance.TotalCharsInGame();
         m_visuals.SetActive(true);
 
     }
@@ -70,7 +69,6 @@ public class SwapCharacterButton : MonoBehaviour
     /// </summary>
     void Config()
     {
-        var totalChars = MonoSingleton<CharacterManager>.Instance.TotalCharsInGame();
         var isEnabled = MonoSingleton<CharacterManager>.Instance.AreCharactersEnabled();
         var hasUnlockedMoreThanOne = MonoSingleton<CharacterManager>.Instance.GetUnlockedCharactersCount() > 1;
         if (!isEnabled || !hasUnlockedMoreThanOne)

@@ -18,9 +18,9 @@ public class BoostIconDisplay : MonoBehaviour
     void OnEnable()
     {
         // Only 2 and 3 have badges; any other multiplier hides both.
-        ulong active = MonoSingleton<SpinWheelPrizeManager>.Instance.GetMultiplier();
+        ulong multiplier = MonoSingleton<SpinWheelPrizeManager>.Instance.GetMultiplier();
 
-        switch (active)
+        switch (multiplier)
         {
             case DOUBLE:
                 m_double.SetActive(true);

@@ -192,17 +192,17 @@ public class CharacterManager : MonoSingleton<CharacterManager>
     {
         SaveDataManager.SetBool("unlocked_char_", character.m_clientID, true);
 
-        int numCars = SaveDataManager.GetInt("number_of_chars_unlocked", 0);
+        int numChars = SaveDataManager.GetInt("number_of_chars_unlocked", 0);
 
         List<Core.Analytics.Dispatcher.Param> args = new List<Core.Analytics.Dispatcher.Param>();
-        args.Add(new Core.Analytics.Dispatcher.Param("id", numCars.ToString()));
+        args.Add(new Core.Analytics.Dispatcher.Param("id", numChars.ToString()));
         args.Add(new Core.Analytics.Dispatcher.Param("depth", Mathf.RoundToInt(depth)));
         args.Add(new Core.Analytics.Dispatcher.Param("character_id", character.m_clientID));
         args.Add(new Core.Analytics.Dispatcher.Param("world_id", Core.Utils.MonoSingleton<WorldManager>.Instance.GetCurrentWorldClientID()));
         Core.Analytics.Dispatcher.SendEvent("character_unlocked", args.ToArray());
 
-        numCars++;
-        SaveDataManager.SetInt("number_of_chars_unlocked", numCars);
+        numChars++;
+        SaveDataManager.SetInt("number_of_chars_unlocked", numChars);
 
     }
 

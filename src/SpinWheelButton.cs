@@ -98,9 +98,9 @@ public class SpinWheelButton : MonoBehaviour
             m_icons[i].SetActive(activePrize == i);
         }
 
-        long timeSinceLastFree = MonoSingleton<SpinWheelPrizeManager>.Instance.GetSpinTimeRemaining();
+        long timeTilNextFreeSpin = MonoSingleton<SpinWheelPrizeManager>.Instance.GetSpinTimeRemaining();
         // First-time players always count as having a free spin available.
-        bool isTimeExpired = (timeSinceLastFree <= 0) || !MonoSingleton<FTUEManager>.Instance.HasSeenSpinWheelFTUE();
+        bool isTimeExpired = (timeTilNextFreeSpin <= 0) || !MonoSingleton<FTUEManager>.Instance.HasSeenSpinWheelFTUE();
         switch (prize)
         {
             case SpinTheWheelPopup.Prize.X2_MULTIPLIER:
@@ -117,7 +117,7 @@ public class SpinWheelButton : MonoBehaviour
                 m_freeSpin.gameObject.SetActive(isTimeExpired);
                 m_adSpin.SetActive(!isTimeExpired);
                 m_adIcon.SetActive(!isTimeExpired);
-                m_timeRemaining.gameObject.SetActive(timeSinceLastFree > 0);
+                m_timeRemaining.gameObject.SetActive(timeTilNextFreeSpin > 0);
                 m_mainIcon.SetActive(true);
                 m_anim.PlayAnimation(ANIM_WHEELSPINBUTTON_SHINE, null, 0f, true);
                 break;
@@ -144,11 +144,11 @@ public class SpinWheelButton : MonoBehaviour
     {
         UpdateButton();
 
-        long timeSinceEpochMillSeconds = MonoSingleton<SpinWheelPrizeManager>.Instance.GetTimeRemaining();
+        long timeRemaining = MonoSingleton<SpinWheelPrizeManager>.Instance.GetTimeRemaining();
 
-        if (timeSinceEpochMillSeconds > 0)
+        if (timeRemaining > 0)
         {
-            m_timeRemaining.text = MonoSingleton<SpinWheelPrizeManager>.Instance.GetTimeRemainingString(timeSinceEpochMillSeconds);
+            m_timeRemaining.text = MonoSingleton<SpinWheelPrizeManager>.Instance.GetTimeRemainingString(timeRemaining);
             // Pressing is blocked while a prize is still running.
             m_button.interactable = false;
         }
